@@ -25,7 +25,7 @@ public class FBItem : MonoBehaviour
     void OnGUI()
     {
         if (is_hide) return;
-        if (tex_nul())
+        if (tex_null())
         {
             return;
         }
@@ -97,7 +97,7 @@ public class FBItem : MonoBehaviour
         }
     }
 
-    private bool tex_nul()
+    private bool tex_null()
     {
         if (tex_coins == null)
         {
@@ -117,8 +117,8 @@ public class FBItem : MonoBehaviour
     public void add_coins(string str)
     {
         int coins =  Int32.Parse(str);
-        int tal = PlayerPrefs.GetInt("TotalCoins");
-        PlayerPrefs.SetInt("TotalCoins", tal + coins);
+        int total = PlayerPrefs.GetInt("TotalCoins");
+        PlayerPrefs.SetInt("TotalCoins", total + coins);
     }
 
     private void init_rect()
@@ -137,9 +137,9 @@ public class FBItem : MonoBehaviour
         }
     }
 
-    private Rect change(Rect befor)
+    private Rect change(Rect before)
     {
-        Rect after = new Rect(befor.x * screen_width / 1920, befor.y * screen_height / 1080, befor.width * screen_width / 1920, befor.height * screen_height /1080);
+        Rect after = new Rect(before.x * screen_width / 1920, before.y * screen_height / 1080, before.width * screen_width / 1920, before.height * screen_height /1080);
         return after;
 
     }
@@ -188,8 +188,8 @@ public class FBItem : MonoBehaviour
         AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
 
-        AndroidJavaObject packle = jo.Call<AndroidJavaObject>("getPackageName");
-        String packName = packle.Call<String>("toString");
+        AndroidJavaObject pack = jo.Call<AndroidJavaObject>("getPackageName");
+        String packName = pack.Call<String>("toString");
         string[] look = { "com.example.game.nearme.gamecenter", "com.example.game.vivo","com.example.game.mi" };
         
         for (int i = 0; i < look.Length; i++)
