@@ -139,9 +139,7 @@ public class FBItem : MonoBehaviour
 
     private Rect change(Rect before)
     {
-        Rect after = new Rect(before.x * screen_width / 1920, before.y * screen_height / 1080, before.width * screen_width / 1920, before.height * screen_height /1080);
-        return after;
-
+        return new Rect(before.x * screen_width / 1920, before.y * screen_height / 1080, before.width * screen_width / 1920, before.height * screen_height /1080);
     }
 
     private void notif(int id)
