@@ -124,20 +124,20 @@ public class FBItem : MonoBehaviour
     private void init_rect()
     {
         rect_coins = new Rect(480, 270, 960, 540);
-        rect_coins = change(rect_coins);
+        rect_coins = to_screen(rect_coins);
         rect_close = new Rect(1374, 270, 66, 66);
-        rect_close = change(rect_close);
+        rect_close = to_screen(rect_close);
         rect_background = new Rect[4];
         rect_background[0] = new Rect(0, 0, 480, 1080);
         rect_background[1] = new Rect(480, 0, 960, 270);
         rect_background[2] = new Rect(1440, 0, 480, 1080);
         rect_background[3] = new Rect(480, 810, 960, 270);
         for (int i = 0; i < rect_background.Length; i++) {
-            rect_background[i] = change(rect_background[i]);
+            rect_background[i] = to_screen(rect_background[i]);
         }
     }
 
-    private Rect change(Rect before)
+    private Rect to_screen(Rect before)
     {
         return new Rect(before.x * screen_width / 1920, before.y * screen_height / 1080, before.width * screen_width / 1920, before.height * screen_height /1080);
     }
